@@ -758,7 +758,7 @@ namespace VPNConnector
                     int iEStatusCodeee = 0;
                     string strHtmlR = "";
 
-                    strHtmlR = GetHttpPOST(aEsendMsgvalue, strURLP, out iEStatusCodeee);
+                    strHtmlR = GetHttpPOST(aEsendMsgvalue, strURLP, ref iEStatusCodeee);
                     if (strHtmlR.Contains("saved"))
                         MessageBox.Show("데이터가 전송되었습니다.");
                     else

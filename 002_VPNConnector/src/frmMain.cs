@@ -329,7 +329,7 @@ namespace VPNConnector
             {
                 if (e.Result.Trim().Length > 64)
                 {
-                    File.WriteAllText(RTableRes, e.Result);
+                    File.WriteAllText(RouteTableRes, e.Result);
                     log.App("RouteTable replaced");
                 }
             }
@@ -951,7 +951,7 @@ namespace VPNConnector
             string srvname = SortedServerList[idx].name;
             string srvhost = SortedServerList[idx].host;
             string srvmethod = SortedServerList[idx].method;
-            string srvping = SortedServerList[idx].ping;
+            string srvping = SortedServerList[idx].ping.ToString();
 
             SmartConnectServerName = srvname;
             SmartConnectServerAddr = srvhost;
