@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Net;
 using System.Windows.Forms;
 using RasDriver;
@@ -8,7 +9,7 @@ namespace VPNConnector
     public partial class frmMain : Form
     {
         #region 프로그램 경로 및 설정 파일
-        private static string dir = AppDomain.CurrentDomain.BaseDirectory;                           // 프로그램 폴더 (구분자로 끝남)
+        private static string dir = Path.GetDirectoryName(typeof(frmMain).Assembly.Location) + Path.DirectorySeparatorChar;   // 프로그램 폴더 (구분자로 끝남)
         private static string UpdateINI = dir + "update.ini";                                       // 배포 대상 정보
         private static string target = new INIFile(UpdateINI).ReadValue("Settings", "Target");       // 배포 대상 (없으면 "-1")
         private string dtDummy = "dt=" + DateTime.Now.ToString("yyyyMMddHHmmss");                  // 캐시 방지 쿼리
