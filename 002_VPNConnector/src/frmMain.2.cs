@@ -150,6 +150,7 @@ namespace VPNConnector
                 }
 
                 lvServer.BeginUpdate();
+                lvServer.Items.Clear();
                 foreach (ServerList server in SortedServerList)
                 {
                     try

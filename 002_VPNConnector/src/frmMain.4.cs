@@ -283,6 +283,7 @@ namespace VPNConnector
             // 
             DisconnectButton.BackColor = Color.Transparent;
             DisconnectButton.Cursor = Cursors.Hand;
+            DisconnectButton.Enabled = false;
             DisconnectButton.ForeColor = SystemColors.ControlText;
             DisconnectButton.Location = new Point(120, 169);
             DisconnectButton.Name = "DisconnectButton";
