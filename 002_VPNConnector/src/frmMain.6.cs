@@ -197,20 +197,12 @@ namespace VPNConnector
 
         private void panelTop_MouseDown(object sender, MouseEventArgs e)
         {
-            if (e.Button == MouseButtons.Left)
-            {
-                ReleaseCapture();
-                SendMessage(Handle, WM_NCLBUTTONDOWN, 2, 0);
-            }
+            lbAppTitle_MouseDown(sender, e);        // 창 끌기
         }
 
         private void pictureBoxLogo_MouseDown(object sender, MouseEventArgs e)
         {
-            if (e.Button == MouseButtons.Left)
-            {
-                ReleaseCapture();
-                SendMessage(Handle, WM_NCLBUTTONDOWN, 2, 0);
-            }
+            lbAppTitle_MouseDown(sender, e);        // 창 끌기
         }
 
         private void pictureBoxLogo_Click(object sender, EventArgs e)
