@@ -45,5 +45,17 @@ namespace VPNConnector
             Application.SetCompatibleTextRenderingDefault(false);
             Application.Run(new frmMain());
         }
+
+        /// <summary>
+        /// 사용 중인 리소스 정리 (타이머, 트레이 아이콘 등 components 포함)
+        /// </summary>
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && (components != null))
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
     }
 }
