@@ -90,18 +90,6 @@ namespace VPNConnector
         }
         #endregion
 
-        /// <summary>
-        /// 폼과 함께 타이머, 트레이 아이콘 등 구성 요소도 해제
-        /// </summary>
-        protected override void Dispose(bool disposing)
-        {
-            if (disposing && components != null)
-            {
-                components.Dispose();
-            }
-            base.Dispose(disposing);
-        }
-
         #region 탭 이동 ===================================
         private void btnMain_Click(object sender, EventArgs e)
         {
