@@ -235,7 +235,7 @@ namespace VPNConnector
         }
         public void PingHostAsyncCompleted(object sender, PingCompletedEventArgs e)
         {
-            long ms = e.Reply.RoundtripTime;
+            long ms = e.Reply == null ? 0 : e.Reply.RoundtripTime;
             iCntPingCompleted++;
             string txt = "";
             string hostname = "";
@@ -243,7 +243,7 @@ namespace VPNConnector
 
             foreach (ListViewItem x in lvServer.Items)
             {
-                if (x.SubItems[4].Text == e.Reply.Address.ToString())
+                if (e.Reply != null && x.SubItems[4].Text == e.Reply.Address.ToString())
                 {
                     hostname = x.SubItems[1].Text;
                     // Bands: up to 60 ms very good, 61 to 120 good, 121 to 150 normal, 151 to 200

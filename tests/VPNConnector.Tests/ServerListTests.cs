@@ -93,6 +93,25 @@ public class ServerListTests
     }
 
     [Fact]
+    public void FailedPingCountsAsLastReplyAndMarksTheRowsDelayed()
+    {
+        Ui.ResetFolder();
+        Ui.Run(() =>
+        {
+            using (frmMain form = new frmMain())
+            {
+                ListView lv = Ui.Get<ListView>(form, "lvServer");
+                lv.Items.Add(new ListViewItem(new[] { "A", "a", "-", "IKEv2", "127.0.0.2" }));
+                Ui.Set(form, "iCntPingTest", 1);
+                BindingFlags inner = BindingFlags.NonPublic | BindingFlags.Instance;
+                form.PingHostAsyncCompleted(null, (PingCompletedEventArgs)Activator.CreateInstance(typeof(PingCompletedEventArgs), inner, null, new object[] { new PingException("failed"), false, null, null }, null));
+                Assert.Equal("응답지연", lv.Items[0].SubItems[2].Text);
+                Assert.True(Ui.Get<Button>(form, "metroBtnReSortServer").Enabled);
+            }
+        });
+    }
+
+    [Fact]
     public void ResponseColumnSortsByMillisecondsWithNoReplyLastAndClickAgainReverses()
     {
         Ui.ResetFolder();
