@@ -230,7 +230,7 @@ namespace VPNConnector
                 }
                 mode = "connect";
                 RasDriver.Rider.HostName = SmartConnectServerAddr;
-                bWorker.RunWorkerAsync();
+                bWorker.RunWorkerAsync(new string[] { txtUserID.Text, txtPasswd.Text });
 
 
 
@@ -365,6 +365,7 @@ namespace VPNConnector
             {
                 isForceClose = true;
                 DisconnectButton_Click(sender, e);
+                while (bWorker.IsBusy) Application.DoEvents();
                 Application.Exit();
             }
         }
@@ -560,11 +561,11 @@ namespace VPNConnector
                 switch (mode)
                 {
                     case "connect":
-                        picLoading.Image = VPNConnector.Properties.Resources.connecting;
-                        RasDriver.Rider.Connect(txtUserID.Text, txtPasswd.Text);
+                        this.BeginInvoke((MethodInvoker)(() => picLoading.Image = VPNConnector.Properties.Resources.connecting));
+                        RasDriver.Rider.Connect(((string[])e.Argument)[0], ((string[])e.Argument)[1]);
                         break;
                     case "disconnect":
-                        picLoading.Image = VPNConnector.Properties.Resources.connecting;
+                        this.BeginInvoke((MethodInvoker)(() => picLoading.Image = VPNConnector.Properties.Resources.connecting));
                         RasDriver.Rider.Disconnect();
                         break;
                 }
@@ -880,7 +881,7 @@ namespace VPNConnector
             switch (mode)
             {
                 case "connect":
-                    picLoading.Image = VPNConnector.Properties.Resources.connecting;
+                    this.BeginInvoke((MethodInvoker)(() => picLoading.Image = VPNConnector.Properties.Resources.connecting));
 
                     if (!System.Environment.Is64BitOperatingSystem)
                     {

@@ -377,7 +377,7 @@ namespace VPNConnector
             }
             catch (Exception ex)
             {
-                errLogGeneral(ex, ex.Message, ex.InnerException.Message);
+                errLogGeneral(ex, ex.Message, ex.InnerException?.Message);
             }
         }
 

@@ -33,6 +33,7 @@ public class ConnectTests : IDisposable
 
     public void Dispose()
     {
+        Control.CheckForIllegalCrossThreadCalls = false;
         foreach (RasConnection c in RasConnection.GetActiveConnections()) c.HangUp();
         Settings.Reset();
     }
@@ -77,6 +78,7 @@ public class ConnectTests : IDisposable
         string gateway = RouteTable.GetDefaultGateway().ToString();
         Ui.Run(() =>
         {
+            Control.CheckForIllegalCrossThreadCalls = true;     // the worker must not touch controls
             frmMain f = Dial(Ui.Start());
             Assert.True(Connected(f));
             Assert.Same(Ui.Get<TabPage>(f, "tabAccess"), Ui.Get<TabControl>(f, "tabControl").SelectedTab);
@@ -173,6 +175,20 @@ public class ConnectTests : IDisposable
     }
 
     [Fact]
+    public void CancelledSessionClearWarnsWithoutThrowing()
+    {
+        Reset();
+        Ui.Run(() =>
+        {
+            frmMain f = Ui.Start();
+            object cancelled = Activator.CreateInstance(typeof(System.Net.DownloadStringCompletedEventArgs),
+                System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance, null, new object[] { null, null, true, null }, null);
+            Ui.Call(f, "sessionClear_Completed", null, cancelled);
+            Assert.Single(Ui.Messages);
+        });
+    }
+
+    [Fact]
     public void DroppedConnectionAsksAndReconnects()
     {
         Reset();
@@ -208,6 +224,22 @@ public class ConnectTests : IDisposable
             Ui.Click(f, "tsmDisconnect_Click");
             Assert.True(Ui.WaitUntil(() => Ui.Get<Button>(f, "DialButton").Enabled));
             Assert.Empty(RasConnection.GetActiveConnections());
+        });
+    }
+
+    [Fact]
+    public void TrayExitWhileConnectedHangsUpAndRemovesRoutesBeforeExit()
+    {
+        Reset("RouteTableAutoUp=True", "RouteTableGroups=Office");
+        File.WriteAllText(Path.Combine(Ui.Dir, "rtable.res"), "Office,10.10.0.0,255.255.0.0\n");
+        Ui.Run(() =>
+        {
+            frmMain f = Dial(Ui.Start());
+            Assert.NotEqual("", Routes());
+            Ui.Answer = DialogResult.Yes;
+            Ui.Click(f, "tsmExit_Click");
+            Assert.Empty(RasConnection.GetActiveConnections());
+            Assert.Equal("", Routes());
         });
     }
 
