@@ -411,8 +411,11 @@ namespace VPNConnector
                         streamWriter.Close();
                     }
 
-                    var httpResponse = (HttpWebResponse)httpWebRequest.GetResponse();
+                    HttpWebResponse httpResponse;
+                    try { httpResponse = (HttpWebResponse)httpWebRequest.GetResponse(); }
+                    catch (WebException wex) when (wex.Response is HttpWebResponse) { httpResponse = (HttpWebResponse)wex.Response; }
                     if (httpResponse.StatusCode != HttpStatusCode.OK) {
+                        httpResponse.Close();
                         log.App("[jsonConfigReload] api call fail for first try");
                         if (File.Exists(savedPath))
                         {
@@ -430,6 +433,8 @@ namespace VPNConnector
                                 if (apiCnt < 2) { continue; }
                                 else {
                                     log.App("[jsonConfigReload] api call fail after multiple try");
+                                    jRecv = File.Exists(savedPath) ? File.ReadAllText(savedPath) : string.Empty;
+                                    firstTryFailed = true;
                                 }
                             }
                             break;
@@ -507,8 +512,11 @@ namespace VPNConnector
                     }
 
 
-                    var httpResponse = (HttpWebResponse)httpWebRequest.GetResponse();
+                    HttpWebResponse httpResponse;
+                    try { httpResponse = (HttpWebResponse)httpWebRequest.GetResponse(); }
+                    catch (WebException wex) when (wex.Response is HttpWebResponse) { httpResponse = (HttpWebResponse)wex.Response; }
                     if (httpResponse.StatusCode != HttpStatusCode.OK) { 
+                        httpResponse.Close();
                         log.App("[jsonServerReload] api call fail for first try");
                         return jsonServerReload2();
                     }
@@ -522,6 +530,7 @@ namespace VPNConnector
                                 if (apiCnt < 2) { continue; }
                                 else {
                                     log.App("[jsonServerReload] api call fail after multiple try");
+                                    return false;
                                 }
                             }
                             break;

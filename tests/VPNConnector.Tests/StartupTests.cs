@@ -1,4 +1,8 @@
+using System;
 using System.IO;
+using System.Net;
+using System.Text;
+using System.Threading;
 using System.Windows.Forms;
 using RasDriver;
 using VPNConnector;
@@ -30,5 +34,29 @@ public class StartupTests
         Assert.Equal("http://update1.vpnservice.example/AppUpdate/update.lst", cre.ReadValue("Settings", "AppUpdate"));
         Assert.Equal("True", cre.ReadValue("Credential", "AutoNextConnect"));
         Assert.Equal("Auto", cre.ReadValue("Credential", "Method"));
+    }
+
+    [Fact]
+    public void ServerReloadFailsAndKeepsServerJsonWhenTheApiAnswersInvalidJsonTwice()
+    {
+        Ui.ResetFolder();
+        string saved = Path.Combine(Ui.Dir, "server.json");
+        File.WriteAllText(saved, "{\"IKEv2\":[]}");
+        IWebProxy proxy = WebRequest.DefaultWebProxy;
+        using (HttpListener api = new HttpListener())
+        {
+            api.Prefixes.Add("http://*:18919/");
+            api.Start();
+            new Thread(() =>
+            {
+                byte[] busy = Encoding.UTF8.GetBytes("<html>busy</html>");
+                try { while (true) { HttpListenerContext c = api.GetContext(); c.Response.OutputStream.Write(busy, 0, busy.Length); c.Response.Close(); } }
+                catch (Exception) { }
+            }) { IsBackground = true }.Start();
+            WebRequest.DefaultWebProxy = new WebProxy("http://127.0.0.1:18919/");
+            try { Ui.Run(() => { using (frmMain form = new frmMain()) Assert.False((bool)Ui.Call(form, "jsonServerReload")); }); }
+            finally { WebRequest.DefaultWebProxy = proxy; }
+        }
+        Assert.Equal("{\"IKEv2\":[]}", File.ReadAllText(saved));
     }
 }
