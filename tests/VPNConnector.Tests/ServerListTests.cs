@@ -85,11 +85,17 @@ public class ServerListTests
                 // Mono 의 PingReply / PingCompletedEventArgs 는 internal 생성자뿐
                 BindingFlags inner = BindingFlags.NonPublic | BindingFlags.Instance;
                 object reply = Activator.CreateInstance(typeof(PingReply), inner, null, new object[] { IPAddress.Parse("127.0.0.2"), new byte[0], null, ms, IPStatus.Success }, null);
-                form.PingHostAsyncCompleted(null, (PingCompletedEventArgs)Activator.CreateInstance(typeof(PingCompletedEventArgs), inner, null, new object[] { null, false, null, reply }, null));
+                form.PingHostAsyncCompleted(null, PingCompleted(null, reply));
                 Assert.Equal(text, lv.Items[0].SubItems[2].Text);
                 Assert.Equal("-", lv.Items[1].SubItems[2].Text);
             }
         });
+    }
+
+    /// <summary>A completed async ping as Mono raises it (its constructor is internal).</summary>
+    static PingCompletedEventArgs PingCompleted(Exception error, object reply)
+    {
+        return (PingCompletedEventArgs)Activator.CreateInstance(typeof(PingCompletedEventArgs), BindingFlags.NonPublic | BindingFlags.Instance, null, new object[] { error, false, null, reply }, null);
     }
 
     [Fact]
@@ -103,8 +109,7 @@ public class ServerListTests
                 ListView lv = Ui.Get<ListView>(form, "lvServer");
                 lv.Items.Add(new ListViewItem(new[] { "A", "a", "-", "IKEv2", "127.0.0.2" }));
                 Ui.Set(form, "iCntPingTest", 1);
-                BindingFlags inner = BindingFlags.NonPublic | BindingFlags.Instance;
-                form.PingHostAsyncCompleted(null, (PingCompletedEventArgs)Activator.CreateInstance(typeof(PingCompletedEventArgs), inner, null, new object[] { new PingException("failed"), false, null, null }, null));
+                form.PingHostAsyncCompleted(null, PingCompleted(new PingException("failed"), null));
                 Assert.Equal("응답지연", lv.Items[0].SubItems[2].Text);
                 Assert.True(Ui.Get<Button>(form, "metroBtnReSortServer").Enabled);
             }
