@@ -4,7 +4,7 @@
 # Uses the current DISPLAY, or its own Xvfb when there is none.
 set -e
 top=$(cd "$(dirname "$0")" && pwd)
-app="$top/002_VPNConnector/bin/Debug/net48"
+app="$top/VPNConnector/bin/Debug/net48"
 [ -f "$app/VPNConnector.exe" ] || dotnet build "$top/VPNConnector.slnx"
 . "$top/stubs/env.sh"
 export PATH="$app:$top/stubs/route:$PATH"

@@ -4,8 +4,8 @@
 # Arguments go to the example (a server.ini address).
 set -e
 top=$(cd "$(dirname "$0")/../.." && pwd)
-out="$top/001_RasDriver/example/bin/Debug/net48"
-[ -f "$out/RasDriverExample.exe" ] || dotnet build "$top/001_RasDriver/example/RasDriverExample.csproj" -nologo -v q
+out="$top/RasDriver/example/bin/Debug/net48"
+[ -f "$out/RasDriverExample.exe" ] || dotnet build "$top/RasDriver/example/RasDriverExample.csproj" -nologo -v q
 . "$top/stubs/env.sh"
 cd "$out"
 exec mono RasDriverExample.exe "$@"
