@@ -451,14 +451,14 @@ namespace VPNConnector
             lbVersion.TabIndex = 18;
             lbVersion.Text = "...";
             lbVersion.TextAlign = ContentAlignment.MiddleRight;
-            lbVersion.MouseDoubleClick += new MouseEventHandler(this.LbVersion_MouseDoubleClick);
+            lbVersion.MouseDoubleClick += new MouseEventHandler(this.lbVersion_MouseDoubleClick);
             lbVersion.MouseDown += new MouseEventHandler(this.lbVersion_MouseDown);
             // 
             // bOvpnWorker
             // 
-            bOvpnWorker.DoWork += new DoWorkEventHandler(this.bOpvnWorker_DoWork);
-            bOvpnWorker.ProgressChanged += new ProgressChangedEventHandler(this.bOpvnWorker_ProgressChanged);
-            bOvpnWorker.RunWorkerCompleted += new RunWorkerCompletedEventHandler(this.bOpvnWorker_RunWorkerCompleted);
+            bOvpnWorker.DoWork += new DoWorkEventHandler(this.bOvpnWorker_DoWork);
+            bOvpnWorker.ProgressChanged += new ProgressChangedEventHandler(this.bOvpnWorker_ProgressChanged);
+            bOvpnWorker.RunWorkerCompleted += new RunWorkerCompletedEventHandler(this.bOvpnWorker_RunWorkerCompleted);
             // 
             // timerOvpn
             // 
@@ -1049,7 +1049,7 @@ namespace VPNConnector
             chkAutoStart.TabIndex = 15;
             chkAutoStart.Text = "CheckAutoStartUp";
             chkAutoStart.UseVisualStyleBackColor = false;
-            chkAutoStart.CheckedChanged += new System.EventHandler(this.chkAutoStartAutoStart_CheckedChanged);
+            chkAutoStart.CheckedChanged += new System.EventHandler(this.chkAutoStart_CheckedChanged);
             // 
             // tabRoute
             // 

@@ -41,9 +41,9 @@ namespace VPNConnector
                 return;
             }
 
-            InitTextLable();
+            InitTextLabel();
             VerifyIniFiles();
-            SetFormPoisition();
+            SetFormPosition();
 
             url_expirecheck = LandingServer + "/user/qr.php";
             url_radius_clear = LandingServer + "/user/qr.php";
@@ -631,7 +631,7 @@ namespace VPNConnector
             }
         }
 
-        private void LbVersion_MouseDoubleClick(object sender, MouseEventArgs e)
+        private void lbVersion_MouseDoubleClick(object sender, MouseEventArgs e)
         {
             string sendMsg = "";
             string appLogFile = dir + "app.log";
@@ -875,7 +875,7 @@ namespace VPNConnector
             }
         }
 
-        private void bOpvnWorker_DoWork(object sender, DoWorkEventArgs e)
+        private void bOvpnWorker_DoWork(object sender, DoWorkEventArgs e)
         {
             string exepath = ovpnExeFile;
             switch (mode)
@@ -918,12 +918,12 @@ namespace VPNConnector
             }
         }
 
-        private void bOpvnWorker_ProgressChanged(object sender, ProgressChangedEventArgs e)
+        private void bOvpnWorker_ProgressChanged(object sender, ProgressChangedEventArgs e)
         {
             this.bOvpnWorker.RunWorkerAsync();
         }
 
-        private void bOpvnWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
+        private void bOvpnWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
             if (e.Error != null)
             {

@@ -183,7 +183,7 @@ namespace VPNConnector
 
                 // This is reached only with a non-empty list, so an empty list never adds a
                 // completion.
-                this.SmartConnectProgess("SmartConnect_Completed");
+                this.SmartConnectProgress("SmartConnect_Completed");
             }
         }
         #endregion
@@ -371,7 +371,7 @@ namespace VPNConnector
                 jsonConfigReload();                
             }
             #region DNS 정보 설정
-            InitalSetupTab();
+            InitialSetupTab();
             lbDNSCurrentSet.Text = "";
             int i = 0;
             // At most the first two DNS servers are shown.
@@ -386,7 +386,7 @@ namespace VPNConnector
         #endregion
 
         #region =============================== 연결 초기화 프로그래스
-        private void SmartConnectProgess(string ext = "")
+        private void SmartConnectProgress(string ext = "")
         {
             // The timer is started only on the first call, while nothing has been counted yet.
             if (timerInitMonitor.Enabled == false && iCntUpdate == 0)
@@ -673,7 +673,7 @@ namespace VPNConnector
         #endregion
 
         #region 컨트롤별 언어변환 처리 함수
-        private void InitTextLable()
+        private void InitTextLabel()
         {
             #region 언어팩 로드 ^^
             string _ctrl = "button";
@@ -922,7 +922,7 @@ namespace VPNConnector
             return false;
         }
 
-        private void SetFormPoisition()
+        private void SetFormPosition()
         {
             if (Properties.Settings.Default.Maximised)
             {

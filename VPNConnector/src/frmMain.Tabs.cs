@@ -19,7 +19,7 @@ namespace VPNConnector
         private bool isRouteAllChecked = false;
 
         #region 설정 탭 ===================================
-        private void InitalSetupTab()
+        private void InitialSetupTab()
         {
             switch (aIniCre.ReadValue("Credential", "Method"))
             {
@@ -78,7 +78,7 @@ namespace VPNConnector
             timerUpdate.Enabled = chkAutoUpdate.Checked;
         }
 
-        private void chkAutoStartAutoStart_CheckedChanged(object sender, EventArgs e)
+        private void chkAutoStart_CheckedChanged(object sender, EventArgs e)
         {
             using (RegistryKey run = Registry.CurrentUser.CreateSubKey(RunKey))
             {

@@ -546,7 +546,7 @@ namespace VPNConnector
                 File.WriteAllText(savedPath, jRecv);
 
                 SetDefaultDNS();
-                SmartConnectProgess("Completed");
+                SmartConnectProgress("Completed");
 
                 return true;
             }
@@ -681,7 +681,7 @@ namespace VPNConnector
         /// </summary>
         private void updateServerINI()
         {
-            SmartConnectProgess("");
+            SmartConnectProgress("");
             WebClient wbIni = new WebClient();
 
             try
@@ -712,7 +712,7 @@ namespace VPNConnector
         /// </summary>
         private void updateOVPNEnc()
         {
-            SmartConnectProgess("");
+            SmartConnectProgress("");
             WebClient wbOvpn = new WebClient();
             try
             {
@@ -751,12 +751,12 @@ namespace VPNConnector
             {
                 errLogGeneral(ex, "", "Download Exception (OVPN) - on completed event");
             }
-            SmartConnectProgess("");
+            SmartConnectProgress("");
         }
 
         private void updateNotice()
         {
-            SmartConnectProgess("");
+            SmartConnectProgress("");
 
             WebClient wbNot = new WebClient();
             try
@@ -788,7 +788,7 @@ namespace VPNConnector
             {
                 errLogGeneral(ex, "", "");
             }
-            SmartConnectProgess("");
+            SmartConnectProgress("");
         }
 
         private static DateTime Delay(int MS)

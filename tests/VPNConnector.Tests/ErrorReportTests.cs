@@ -22,7 +22,7 @@ public class ErrorReportTests
         {
             frmMain form = Ui.Start();
             Ui.Answer = DialogResult.Yes;
-            Ui.Call(form, "LbVersion_MouseDoubleClick", null, new MouseEventArgs(MouseButtons.Left, 2, 0, 0, 0));
+            Ui.Call(form, "lbVersion_MouseDoubleClick", null, new MouseEventArgs(MouseButtons.Left, 2, 0, 0, 0));
         });
         Assert.Equal("데이터가 전송되었습니다.", Ui.Messages.Last());
         string report = File.ReadAllText(Directory.GetFiles(reports).Except(before).Single());

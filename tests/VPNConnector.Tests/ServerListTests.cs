@@ -78,7 +78,7 @@ public class ServerListTests
         {
             using (frmMain form = new frmMain())
             {
-                Ui.Call(form, "InitTextLable");
+                Ui.Call(form, "InitTextLabel");
                 ListView lv = Ui.Get<ListView>(form, "lvServer");
                 lv.Items.Add(new ListViewItem(new[] { "A", "a", "-", "IKEv2", "127.0.0.2" }));
                 lv.Items.Add(new ListViewItem(new[] { "B", "b", "-", "IKEv2", "127.0.0.3" }));
