@@ -65,8 +65,8 @@ namespace RasDriver
                         RegistryKey subkey = SMkey.OpenSubKey(strChildKey);
                         if (subkey != null)
                         {
-                            string field1 = ((subkey.GetValue("Description") ?? "").ToString());
-                            if (field1.Contains(EntryName))
+                            string description = ((subkey.GetValue("Description") ?? "").ToString());
+                            if (description.Contains(EntryName))
                             {
                                 SMkey.DeleteSubKey(strChildKey);
                             }

@@ -419,17 +419,17 @@ namespace VPNConnector
             }
 
             Process[] processes = Process.GetProcessesByName("UpdateService");
-            bool runnig = true;
+            bool notRunning = true;
             foreach (Process p in processes)
             {
                 if (p.MainModule.FileName.Replace("\\UpdateService.exe", "") == Environment.CurrentDirectory)
                 {
-                    runnig = false;
+                    notRunning = false;
                     break;
                 }
             }
 
-            if (runnig)
+            if (notRunning)
             {
                 if (this.IsReadyPatch() == true)
                 {
@@ -754,16 +754,16 @@ namespace VPNConnector
 
                     }
 
-                    string strURLP = "http://203.0.113.10/support/errReport.php";
-                    string[,] aEsendMsgvalue = { { "target", target }, { "value", sendMsg } };
-                    int iEStatusCodeee = 0;
-                    string strHtmlR = "";
+                    string strReportUrl = "http://203.0.113.10/support/errReport.php";
+                    string[,] aPostValues = { { "target", target }, { "value", sendMsg } };
+                    int iStatusCode = 0;
+                    string strResponse = "";
 
-                    strHtmlR = GetHttpPOST(aEsendMsgvalue, strURLP, ref iEStatusCodeee);
-                    if (strHtmlR.Contains("saved"))
+                    strResponse = GetHttpPOST(aPostValues, strReportUrl, ref iStatusCode);
+                    if (strResponse.Contains("saved"))
                         MessageBox.Show("데이터가 전송되었습니다.");
                     else
-                        MessageBox.Show("전송에 실패 했습니다. 다시 시도해 주세요\r\r" + "rtn:" + strHtmlR);
+                        MessageBox.Show("전송에 실패 했습니다. 다시 시도해 주세요\r\r" + "rtn:" + strResponse);
                 }
                 catch
                 {
@@ -800,7 +800,7 @@ namespace VPNConnector
             string CryptoLine = "";
             string ConfLine = "";
             string TmpCa = "";
-            string TmpCeph = "";
+            string TmpTlsCrypt = "";
             string TmpCert = "";
             string TmpKey = "";
 
@@ -820,23 +820,23 @@ namespace VPNConnector
             {
                 TmpCa = ExtractString(ConfLine, "ca");
                 ConfLine = RemoveStringBlock(ConfLine, "ca");
-                TmpCeph = ExtractString(ConfLine, "tls-crypt");
+                TmpTlsCrypt = ExtractString(ConfLine, "tls-crypt");
                 ConfLine = RemoveStringBlock(ConfLine, "tls-crypt");
                 TmpCert = ExtractString(ConfLine, "cert");
                 ConfLine = RemoveStringBlock(ConfLine, "cert");
                 TmpKey = ExtractString(ConfLine, "key");
                 ConfLine = RemoveStringBlock(ConfLine, "key");
 
-                System.IO.File.WriteAllText(ovpnCnfFile, TmpCa + "\n" + TmpCeph + "\n" + TmpCert + "\n" + TmpKey);
+                System.IO.File.WriteAllText(ovpnCnfFile, TmpCa + "\n" + TmpTlsCrypt + "\n" + TmpCert + "\n" + TmpKey);
                 string[] configtmp = ConfLine.Split("\r\n".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
                 ovpnServerArguments = "";
-                foreach (string qwe in configtmp)
+                foreach (string configLine in configtmp)
                 {
-                    if (qwe.Trim() != "" && !qwe.Contains(';'))
+                    if (configLine.Trim() != "" && !configLine.Contains(';'))
                     {
-                        if (!qwe.Contains("auth-user-pass"))
+                        if (!configLine.Contains("auth-user-pass"))
                         {
-                            ovpnServerArguments += " --" + qwe;
+                            ovpnServerArguments += " --" + configLine;
                         }
                         else
                         {
@@ -963,8 +963,8 @@ namespace VPNConnector
                         lbDataUage.Text = RasDriver.Rider.ByteToString(
                             networkInterface.GetIPStatistics().BytesReceived + networkInterface.GetIPStatistics().BytesSent - ovpnFirstByte);
 
-                        TimeSpan vStat = DateTime.Now.Subtract(ovpnStartAt);
-                        lbConnTime.Text = string.Format("{0:00}일 {1:00}시간 {2:00}분", vStat.Days, vStat.Hours, vStat.Minutes);
+                        TimeSpan elapsed = DateTime.Now.Subtract(ovpnStartAt);
+                        lbConnTime.Text = string.Format("{0:00}일 {1:00}시간 {2:00}분", elapsed.Days, elapsed.Hours, elapsed.Minutes);
 
                     }
                     else

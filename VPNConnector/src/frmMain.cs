@@ -663,11 +663,11 @@ namespace VPNConnector
                     jRecv = streamReader.ReadToEnd();
                 }
 
-                JObject concertList = JObject.Parse(jRecv);
-                if (concertList["status"].ToString() == "success")
+                JObject oJson = JObject.Parse(jRecv);
+                if (oJson["status"].ToString() == "success")
                 {
                     lbTExpire.Visible = true;
-                    lbExpire.Text = concertList["expire"].ToString();
+                    lbExpire.Text = oJson["expire"].ToString();
                 }
             }
             catch (Exception ex)
