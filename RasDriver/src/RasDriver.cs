@@ -65,7 +65,7 @@ namespace RasDriver
                         RegistryKey subkey = SMkey.OpenSubKey(strChildKey);
                         if (subkey != null)
                         {
-                            string description = ((subkey.GetValue("Description") ?? "").ToString());
+                            string description = (subkey.GetValue("Description") ?? "").ToString();
                             if (description.Contains(EntryName))
                             {
                                 SMkey.DeleteSubKey(strChildKey);
@@ -296,12 +296,8 @@ namespace RasDriver
         public static TimeSpan ConnTime()
         {
             TimeSpan duration = new TimeSpan(0, 0, 0, 0, 0);
-            RasConnection.GetActiveConnections();
-                 
             foreach(RasConnection con in RasConnection.GetActiveConnections())
                 {
-                RasConnectionStatus stat = con.GetConnectionStatus();
-
                 if (con.EntryName == EntryName)
                 {
                     duration = con.GetLinkStatistics().ConnectionDuration;
@@ -313,11 +309,8 @@ namespace RasDriver
         public static long TrafficRx()
         {
             long rx = 0;
-            RasConnection.GetActiveConnections();
             foreach (RasConnection con in RasConnection.GetActiveConnections())
             {
-                RasConnectionStatus stat = con.GetConnectionStatus();
-
                 if (con.EntryName == EntryName)
                 {
                     rx = con.GetLinkStatistics().BytesReceived;
@@ -329,11 +322,8 @@ namespace RasDriver
         public static long TrafficTx()
         {
             long tx = 0;
-            RasConnection.GetActiveConnections();
             foreach (RasConnection con in RasConnection.GetActiveConnections())
             {
-                RasConnectionStatus stat = con.GetConnectionStatus();
-
                 if (con.EntryName == EntryName)
                 {
                     tx = con.GetLinkStatistics().BytesTransmitted;
@@ -407,7 +397,7 @@ namespace RasDriver
             }
             else
             {
-                verIni = (double)0.0;
+                verIni = 0.0;
             }
 
             try
@@ -488,7 +478,7 @@ namespace RasDriver
         public string ReadValue(string Section, string Key)
         {
             StringBuilder SB = new StringBuilder(255);
-            int i = GetPrivateProfileString(Section, Key, "-1", SB, 255, path); 
+            GetPrivateProfileString(Section, Key, "-1", SB, 255, path);
 			return SB.ToString();
 
         }
@@ -556,7 +546,7 @@ namespace RasDriver
                 return null;
             }
 
-            string local = (Marshal.PtrToStringAnsi(pReturnedString, (int)bytesReturned)).ToString();
+            string local = Marshal.PtrToStringAnsi(pReturnedString, (int)bytesReturned);
 
             Marshal.FreeCoTaskMem(pReturnedString);
             //use of Substring below removes terminating null for split

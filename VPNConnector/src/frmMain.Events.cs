@@ -28,10 +28,6 @@ namespace VPNConnector
 
             this.Hide();
 
-            //MotionPower
-            Random motion = new Random();
-            int motionpower = motion.Next(1, 3);
-
             log.App("******************** Application Initialise... ********************");
             
             log.App("Target: " + target);
@@ -619,7 +615,7 @@ namespace VPNConnector
             if (e.Button == MouseButtons.Left)
             {
                 ReleaseCapture();
-                SendMessage(Handle, WM_NCLBUTTONDOWN, 2, 0);
+                SendMessage(Handle, WM_NCLBUTTONDOWN, HT_CAPTION, 0);
             }
         }
         private void lbVersion_MouseDown(object sender, MouseEventArgs e)
@@ -627,7 +623,7 @@ namespace VPNConnector
             if (e.Button == MouseButtons.Left)
             {
                 ReleaseCapture();
-                SendMessage(Handle, WM_NCLBUTTONDOWN, 2, 0);
+                SendMessage(Handle, WM_NCLBUTTONDOWN, HT_CAPTION, 0);
             }
         }
 
@@ -730,8 +726,6 @@ namespace VPNConnector
                                 sendMsg += item + "\r";
                             }
                         }
-                        appLogs = new string[] { };
-                        logTxt = "";
                     }
                     if (File.Exists(ovpnLogFile))
                     {
@@ -778,7 +772,7 @@ namespace VPNConnector
             if (e.Button == MouseButtons.Left)
             {
                 ReleaseCapture();
-                SendMessage(Handle, WM_NCLBUTTONDOWN, 2, 0);
+                SendMessage(Handle, WM_NCLBUTTONDOWN, HT_CAPTION, 0);
             }
         }
 
@@ -809,7 +803,7 @@ namespace VPNConnector
             {
                 if (linestr.Contains(serveraddr))
                 {
-                    CryptoLine = linestr.ToString();
+                    CryptoLine = linestr;
                     Endy crypto = new Endy();
                     ConfLine = crypto.Decrypt(CryptoLine.Split(new string[] { "||" }, StringSplitOptions.None)[1]);
                     break;

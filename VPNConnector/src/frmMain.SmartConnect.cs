@@ -450,7 +450,6 @@ namespace VPNConnector
         private void timerInitMonitor_Tick(object sender, EventArgs e)
         {
             int restart = 0;
-            aIniCre.ReadValue("Credential", "restart");
             // "-1" is treated as no stored value, and counting starts at 1.
             if (aIniCre.ReadValue("Credential", "restart") == "-1")
             {
@@ -863,7 +862,7 @@ namespace VPNConnector
                     request.ContentType = "application/x-www-form-urlencoded; charset=UTF-8";
                     request.ContentLength = bpost.Length;
                     reqStream = request.GetRequestStream();
-                    reqStream.Write(bpost, 0, (int)bpost.Length);
+                    reqStream.Write(bpost, 0, bpost.Length);
                     ///////////////////////////////////////////////////////////
                     #endregion
                 }

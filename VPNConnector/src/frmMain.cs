@@ -234,10 +234,9 @@ namespace VPNConnector
         {
             string folderPath = Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location);
 
-            var assemblies = new List<System.Reflection.Assembly>();
             foreach (var dllPath in Directory.EnumerateFiles(folderPath, "*.dll"))
             {
-                assemblies.Add(System.Reflection.Assembly.Load(new AssemblyName { CodeBase = dllPath }));
+                System.Reflection.Assembly.Load(new AssemblyName { CodeBase = dllPath });
             }
 
             System.Reflection.Assembly.GetExecutingAssembly().GetReferencedAssemblies();
@@ -957,14 +956,9 @@ namespace VPNConnector
         }
         private void SelectedServer(int idx = 0)
         {
-            string srvname = SortedServerList[idx].name;
-            string srvhost = SortedServerList[idx].host;
-            string srvmethod = SortedServerList[idx].method;
-            string srvping = SortedServerList[idx].ping.ToString();
-
-            SmartConnectServerName = srvname;
-            SmartConnectServerAddr = srvhost;
-            SmartConnectServerMethod = srvmethod;
+            SmartConnectServerName = SortedServerList[idx].name;
+            SmartConnectServerAddr = SortedServerList[idx].host;
+            SmartConnectServerMethod = SortedServerList[idx].method;
 
             lbServerHost.Text = SmartConnectServerName + " (" + SmartConnectServerMethod + ")";
             if (idx == 0)
