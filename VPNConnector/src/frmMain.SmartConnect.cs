@@ -47,7 +47,7 @@ namespace VPNConnector
             }
             else
             {
-                if (jsonServerReload2() == true)
+                if (jsonServerReloadAlternate() == true)
                 {
                     jsonServer = System.IO.File.ReadAllText(dir + "\\server.json");
                     if (this.ValidateJson(jsonServer) == false)

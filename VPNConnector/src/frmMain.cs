@@ -517,7 +517,7 @@ namespace VPNConnector
                     if (httpResponse.StatusCode != HttpStatusCode.OK) { 
                         httpResponse.Close();
                         log.App("[jsonServerReload] api call fail for first try");
-                        return jsonServerReload2();
+                        return jsonServerReloadAlternate();
                     }
                     else
                     {
@@ -557,7 +557,7 @@ namespace VPNConnector
 
         }
 
-        private bool jsonServerReload2()
+        private bool jsonServerReloadAlternate()
         {
             string jUrl = jsonApiServer + "/app.api";              // 수신 URL
             string jSend = "{\"Action\":\"Server\",\"Target\":\"" + target + "\"}";      // 발신 JSON
@@ -573,7 +573,7 @@ namespace VPNConnector
                 jRecv = wbJson.DownloadString(jUrl + "?json=" + jSend);
 
                 string savedPath = Environment.CurrentDirectory + "\\server.json";          // 저장 경로
-                log.App("jsonServerReload2 - WriteAllText (" + jRecv.Length + "byte)");
+                log.App("jsonServerReloadAlternate - WriteAllText (" + jRecv.Length + "byte)");
                 File.WriteAllText(savedPath, jRecv);
 
                 SetDefaultDNS();
@@ -582,7 +582,7 @@ namespace VPNConnector
             }
             catch (Exception ex)
             {
-                errLogGeneral(ex, "", "Exception jsonServerReload2 process");
+                errLogGeneral(ex, "", "Exception jsonServerReloadAlternate process");
                 return false;
             } finally
             {
